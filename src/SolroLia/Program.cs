@@ -51,8 +51,7 @@ class Program
 
  private static void Tick(object sender, EventArgs e)
         {
-         String TempStr = "";
-         TempStr = CidData();
+         String TempStr = CidData();
            if (TempStr != "") {
                 
                String[] TempAr = TempStr.Split(',');
